@@ -47,6 +47,7 @@ public class GameController : MonoBehaviour
         Player.GetComponent<CarInfo>().MaterialId = ColorID;
         // RaceRanking compares this car's waypoint progress with the AI cars.
         GetComponent<RaceRanking>().Player = Player.transform;
+        GameObject.Find("MiniMap").GetComponent<MiniMap>().me = Player;
         Player.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().circuit
            = GameObject.Find("WayPoints").GetComponent<UnityStandardAssets.Utility.WaypointCircuit>();
         RCCCarControllerV2 rcc = Player.GetComponent<RCCCarControllerV2>() as RCCCarControllerV2;

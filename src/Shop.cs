@@ -28,8 +28,8 @@ public class Shop : MonoBehaviour
     /// </summary>
     List<int> UserCars = new List<int>();
     /// <summary>
-    /// Only three entries (Car, Truck_A, Truck_B), so indexing it with CurrentCar 3 or 4 goes past
-    /// its end.
+    /// Only three entries (Car, Truck_A, Truck_B); cars 3 and 4 have no paid-colour key and never
+    /// own it.
     /// </summary>
     List<int> UserMaterials = new List<int>();
 
@@ -112,7 +112,7 @@ public class Shop : MonoBehaviour
             ColorPanel.SetActive(false);
         }
 
-        if (UserMaterials[CurrentCar] > 0)
+        if (CurrentCar < UserMaterials.Count && UserMaterials[CurrentCar] > 0)
         {
             BuyColorBtn.SetActive(false);
         }

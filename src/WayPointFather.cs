@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityStandardAssets.Utility;
 
 /// <summary>
-/// Renames every child "WayPoint#n" in order and hands them to the WaypointCircuit as its route.
+/// Renames every child "Waypoint nnn" in order and hands them to the WaypointCircuit as its route.
 /// </summary>
 public class WayPointFather : MonoBehaviour
 {
@@ -24,7 +24,7 @@ public class WayPointFather : MonoBehaviour
         foreach (Transform allChildren in transform)
         {
             //Name
-            allChildren.name = "WayPoint#" + number;
+            allChildren.name = "Waypoint " + string.Format("{0:000}", number);
 
             //Info
             allChildren.BroadcastMessage("UpdateInfo");

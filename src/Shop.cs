@@ -28,8 +28,7 @@ public class Shop : MonoBehaviour
     /// </summary>
     List<int> UserCars = new List<int>();
     /// <summary>
-    /// Only three entries (Car, Truck_A, Truck_B); cars 3 and 4 have no paid-colour key and never
-    /// own it.
+    /// Indexed like UserCars; a value above 0 means the paid third colour is owned.
     /// </summary>
     List<int> UserMaterials = new List<int>();
 
@@ -112,7 +111,7 @@ public class Shop : MonoBehaviour
             ColorPanel.SetActive(false);
         }
 
-        if (CurrentCar < UserMaterials.Count && UserMaterials[CurrentCar] > 0)
+        if (UserMaterials[CurrentCar] > 0)
         {
             BuyColorBtn.SetActive(false);
         }
@@ -279,6 +278,8 @@ public class Shop : MonoBehaviour
         UserMaterials.Add(PlayerPrefs.GetInt("3ColorCar"));
         UserMaterials.Add(PlayerPrefs.GetInt("3ColorTruck_A"));
         UserMaterials.Add(PlayerPrefs.GetInt("3ColorTruck_B"));
+        UserMaterials.Add(PlayerPrefs.GetInt("3ColorTaxi"));
+        UserMaterials.Add(PlayerPrefs.GetInt("3ColorCop"));
     }
 
     void CarInfoInit(bool Visibility)
@@ -391,8 +392,6 @@ public class Shop : MonoBehaviour
 
     void BuyMaterial(int i)
     {
-        // Only cars 0 to 2 have a paid-colour key, so for other cars the coins are taken and the
-        // colour applied but nothing is saved.
         switch (CurrentCar)
         {
             case 0:
@@ -403,6 +402,12 @@ public class Shop : MonoBehaviour
                 break;
             case 2:
                 PlayerPrefs.SetInt("3ColorTruck_B", 1);
+                break;
+            case 3:
+                PlayerPrefs.SetInt("3ColorTaxi", 1);
+                break;
+            case 4:
+                PlayerPrefs.SetInt("3ColorCop", 1);
                 break;
             default:
                 break;

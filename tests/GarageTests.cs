@@ -121,7 +121,7 @@ public class GarageTests : Play
     }
 
     [Fact]
-    public void CarsWithoutAPaidColourKeyPayEachTime()
+    public void TheCopKeepsItsPaidColourToo()
     {
         Load("garage", ("Cop", 1), ("Money", 300));
         Run("enter Car(Clone) GarageTrigger", "click Shop PrevCar", "click Shop SetColor 2");
@@ -131,7 +131,7 @@ public class GarageTests : Play
         Application.LoadLevel("garage");
         Engine.Frame();
         Run("enter Car(Clone) GarageTrigger", "click Shop PrevCar");
-        Assert.NotNull(Find("BuyColorBtn"));
+        Assert.Null(Find("BuyColorBtn"));
         Assert.Equal(200, PlayerPrefs.GetInt("Money"));
     }
 

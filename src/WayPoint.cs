@@ -24,9 +24,9 @@ public class WayPoint : MonoBehaviour {
         CanSpawn = false;
 
         // Next checkpoint name is the own number plus one padded to three digits, e.g. 7 gives
-        // "Waypoint 008".
-        NextTarget = GameObject.Find("Waypoint " + string.Format("{0:000}",number + 1));
-        GameObject Target = new GameObject();
+        // "Waypoint 008"; after the last one the circuit goes on at "Waypoint 000".
+        NextTarget = GameObject.Find("Waypoint " + string.Format("{0:000}",(number + 1) % father.childCount));
+        GameObject Target = null;
         if(number != 0)
         {
             Target = GameObject.Find("Waypoint " + string.Format("{0:000}",number + 1));

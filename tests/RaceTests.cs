@@ -57,6 +57,9 @@ public class RaceTests : Play
         Assert.False(Waypoint(10).GetComponent<WayPoint>().CanSpawn);
         Run("exit Bot1 Waypoint 010");
         Assert.True(Waypoint(10).GetComponent<WayPoint>().CanSpawn);
+
+        Run("enter Bot2 Waypoint 048");
+        Assert.Same(Waypoint(0).transform, Get<CarAIControl>("Bot2").target);
     }
 
     [Fact]

@@ -55,12 +55,17 @@ public class CarHelper : MonoBehaviour
     void Update()
     {
         // Only cars not tagged "Player" respawn on their own. Time spent under Value (3) speed
-        // adds up, and past Timer (5) seconds the car is moved.
+        // adds up until the car is faster again, and past Timer (5) seconds in a row the car is
+        // moved.
         if (gameObject.tag != "Player")
         {
             if (rigid.velocity.magnitude < Value)
             {
                 _time += Time.deltaTime;
+            }
+            else
+            {
+                _time = 0;
             }
             if (_time > Timer)
             {

@@ -143,9 +143,12 @@ public class RaceTests : Play
     public void ASlowAICarIsPutBackAtItsLastWaypointOnceTheSpotIsFree()
     {
         Load("game");
-        Get<Rigidbody>("Bot3").velocity = new Vector3(5, 0, 0);
         Vector3 start = Find("Bot1").transform.position;
-        Run("enter Bot2 Waypoint 000", "wait 5");
+        Run("enter Bot2 Waypoint 000", "wait 3");
+        Get<Rigidbody>("Bot3").velocity = new Vector3(5, 0, 0);
+        Run("wait 0.02");
+        Get<Rigidbody>("Bot3").velocity = new Vector3(0, 0, 0);
+        Run("wait 2");
         Assert.Equal(start, Find("Bot1").transform.position);
         Run("wait 1");
         Assert.Equal(start, Find("Bot1").transform.position);

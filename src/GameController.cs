@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour
         GameObject.Find("MiniMap").GetComponent<MiniMap>().me = Player;
         Player.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().circuit
            = GameObject.Find("WayPoints").GetComponent<UnityStandardAssets.Utility.WaypointCircuit>();
-        RCCCarControllerV2 rcc = Player.GetComponent<RCCCarControllerV2>() as RCCCarControllerV2;
+        RCCCarControllerV2 rcc = Player.GetComponent<RCCCarControllerV2>();
 	    rcc.dashBoard = true;
         rcc.UIInputs = MobileInputs;
         rcc.RPMNeedle = RPM;
@@ -65,7 +65,7 @@ public class GameController : MonoBehaviour
     void Awake()
     {
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         // Pause, Finish and Lose leave timeScale at 0, and Replay reloads without resetting it, so
         // it is restored here.
         Time.timeScale = 1;

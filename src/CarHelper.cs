@@ -75,10 +75,9 @@ public class CarHelper : MonoBehaviour
     }
     private void ReSpawn()
     {
-        WayPoint helper = LastWaypoint.GetComponent<WayPoint>();
         // While the spot is blocked, _time stays above Timer, so the move is tried again every
         // frame until it clears.
-        if (helper.CanSpawn)
+        if (LastWaypoint.GetComponent<WayPoint>().CanSpawn)
         {
             Vector3 wp_pos = LastWaypoint.transform.position;
             gameObject.transform.position = new Vector3(wp_pos.x, wp_pos.y + 2, wp_pos.z);

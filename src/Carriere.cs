@@ -14,8 +14,7 @@ public class Carriere : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        GameObject gameobject = other.gameObject ;
-        if (gameobject.tag == "Player")
+        if (other.gameObject.tag == "Player")
         {
             gameC.Lose("Crashed!");
         }

@@ -73,9 +73,8 @@ public class GameController : MonoBehaviour
         ReadSettings();
         // Player exists only after ReadSettings, so this must come after it.
         CarHelper = Player.GetComponent<CarHelper>();
-        UnityStandardAssets.Utility.SmoothFollow refCamera = GameObject.Find("MainCamera").GetComponent<UnityStandardAssets.Utility.SmoothFollow>();
         // The camera follows a child named "Target" on the car prefab.
-        refCamera.target = Player.transform.Find("Target");
+        GameObject.Find("MainCamera").GetComponent<UnityStandardAssets.Utility.SmoothFollow>().target = Player.transform.Find("Target");
     }
 
     // Update is called once per frame
@@ -145,8 +144,7 @@ public class GameController : MonoBehaviour
             PauseButton.SetActive(false);
 
             // Integer Range(0, 2) returns 0 or 1, so about half of pauses show an interstitial.
-            int rand = UnityEngine.Random.Range(0, 2);
-            if (rand == 0)
+            if (UnityEngine.Random.Range(0, 2) == 0)
             {
                 AdHelper.ShowUnityInterstitial();
             }

@@ -127,11 +127,9 @@ public class Shop : MonoBehaviour
     /// </summary>
     void GoAway()
     {
-        GameObject Go = CurCar;
-        GarageCar move = Go.GetComponent<GarageCar>();
-        move.Move = true;
+        CurCar.GetComponent<GarageCar>().Move = true;
 
-        Destroy(Go, 3f);
+        Destroy(CurCar, 3f);
     }
 
     /// <summary>
@@ -141,23 +139,18 @@ public class Shop : MonoBehaviour
     public void SpawnCar(GameObject Car)
     {
         CurCar = Instantiate(Car, Spawner.transform.position, Spawner.transform.rotation) as GameObject;
-        GarageCar _curCar = CurCar.AddComponent<GarageCar>();
+        CurCar.AddComponent<GarageCar>();
 
-        RCCCarControllerV2 _Controller = CurCar.GetComponent<RCCCarControllerV2>();
-        _Controller.enabled = false;
-        UnityStandardAssets.Vehicles.Car.CarAIControl _AIControl = CurCar.GetComponent<UnityStandardAssets.Vehicles.Car.CarAIControl>();
-        _AIControl.enabled = false;
-        UnityStandardAssets.Utility.WaypointProgressTracker _wayPointTracker =
-                CurCar.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
-        _wayPointTracker.enabled = false;
+        CurCar.GetComponent<RCCCarControllerV2>().enabled = false;
+        CurCar.GetComponent<UnityStandardAssets.Vehicles.Car.CarAIControl>().enabled = false;
+        CurCar.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().enabled = false;
 
 		// Read from the prefab, not the spawned copy; the colour methods below switch carInfo to
 		// the copy.
 		carInfo = Car.GetComponent<CarInfo>();
 
 
-        CarHelper _Helper = CurCar.GetComponent<CarHelper>();
-        _Helper.enabled = false;
+        CurCar.GetComponent<CarHelper>().enabled = false;
     }
 
     void EmulateFirstStart()
@@ -184,8 +177,7 @@ public class Shop : MonoBehaviour
         }
         else
         {
-            int _car = PlayerPrefs.GetInt("Car");
-            UserCars.Add(_car);
+            UserCars.Add(PlayerPrefs.GetInt("Car"));
         }
 
         if (!PlayerPrefs.HasKey("Truck_A"))
@@ -266,8 +258,7 @@ public class Shop : MonoBehaviour
 
 
         //Check Cars
-        int _car = PlayerPrefs.GetInt("Car");
-        UserCars.Add(_car);
+        UserCars.Add(PlayerPrefs.GetInt("Car"));
         UserCars.Add(PlayerPrefs.GetInt("Truck_A"));
         UserCars.Add(PlayerPrefs.GetInt("Truck_B"));
         UserCars.Add(PlayerPrefs.GetInt("Taxi"));

@@ -45,9 +45,7 @@ public class WayPoint : MonoBehaviour {
             other.gameObject.transform.root.GetComponent<UnityStandardAssets.Vehicles.Car.CarAIControl>().SetTarget(NextTarget.transform);
             other.gameObject.transform.root.GetComponent<UnityStandardAssets.Vehicles.Car.CarAIControl>().SlowDown(this.gameObject);
 
-            UnityStandardAssets.Utility.WaypointProgressTracker _wayPointTracket =
-                other.gameObject.transform.root.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
-            _wayPointTracket.target = NextTarget.transform;
+            other.gameObject.transform.root.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target = NextTarget.transform;
         } 
         else if (other.gameObject.tag == "Player")
         {
@@ -59,9 +57,7 @@ public class WayPoint : MonoBehaviour {
             }
             else
             {
-                UnityStandardAssets.Utility.WaypointProgressTracker _wayPointTracket =
-                    other.gameObject.transform.root.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
-                _wayPointTracket.target = NextTarget.transform;
+                other.gameObject.transform.root.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>().target = NextTarget.transform;
             }
         }
     }

@@ -12,7 +12,7 @@ public class CarHelper : MonoBehaviour
     private bool StartTimer;
 
 
-    private float Value = 3;
+    private float MinSpeed = 3;
     public float Timer = 5;
 
     public GameObject LastWaypoint, FreeSpace,Player;
@@ -54,12 +54,12 @@ public class CarHelper : MonoBehaviour
     }
     void Update()
     {
-        // Only cars not tagged "Player" respawn on their own. Time spent under Value (3) speed
+        // Only cars not tagged "Player" respawn on their own. Time spent under MinSpeed (3)
         // adds up until the car is faster again, and past Timer (5) seconds in a row the car is
         // moved.
         if (gameObject.tag != "Player")
         {
-            if (rigid.velocity.magnitude < Value)
+            if (rigid.velocity.magnitude < MinSpeed)
             {
                 _time += Time.deltaTime;
             }

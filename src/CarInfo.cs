@@ -33,20 +33,20 @@ public class CarInfo : MonoBehaviour
             // MaterialId must index into material. In the race scene GameController sets it from
             // the saved "Color" right after spawning, before this Start runs.
             GetComponentInChildren<Renderer>().material = material[MaterialId];
-            foreach (Material i in material)
+            foreach (Material mat in material)
             {
-                string MaterialName = string.Empty;
+                string MaterialPrefix = string.Empty;
                 // Material names are read as "Vehicle_Car01_<colour>" or "Vehicle_Ute_<colour>".
                 // Stripping the prefix leaves a key such as "red".
                 if (Name == "DefaultCar")
                 {
-                    MaterialName = "Vehicle_Car01_";
+                    MaterialPrefix = "Vehicle_Car01_";
                 }
                 else
                 {
-                    MaterialName = "Vehicle_Ute_";
+                    MaterialPrefix = "Vehicle_Ute_";
                 }
-                string ColorString = i.name.Replace(MaterialName, string.Empty);
+                string ColorString = mat.name.Replace(MaterialPrefix, string.Empty);
                 ColorString = ColorString.ToLower();
                 if (StringColor.ContainsKey(ColorString.ToLower()))
                 {

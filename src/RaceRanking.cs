@@ -18,7 +18,7 @@ public class RaceRanking : MonoBehaviour
 
     Text RankingLabel;
     Text RLShadow;
-    Text LLShadpw;
+    Text LLShadow;
     Text LapLabel;
     public Text RewardLabel;
     public GameObject RewardPanel;
@@ -32,7 +32,7 @@ public class RaceRanking : MonoBehaviour
         RankingLabel = GameObject.Find("CarRankingLabel").GetComponent<Text>();
         RLShadow = GameObject.Find("CarRankingLabel").transform.GetChild(0).GetComponent<Text>();
         LapLabel = GameObject.Find("LapLabel").GetComponent<Text>();
-        LLShadpw = GameObject.Find("LapLabel").transform.GetChild(0).GetComponent<Text>();
+        LLShadow = GameObject.Find("LapLabel").transform.GetChild(0).GetComponent<Text>();
         gameMenu = GetComponent<GameController>();
         RewardPanel.SetActive(false);
     }
@@ -83,17 +83,17 @@ public class RaceRanking : MonoBehaviour
 
     void Update()
     {
-        UnityStandardAssets.Utility.WaypointProgressTracker Player_Dist = Player.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
+        UnityStandardAssets.Utility.WaypointProgressTracker PlayerTracker = Player.GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
         LapLabel.text = "Lap: " + cur_Lap + "/" + total_lap;
-        LLShadpw.text = "Lap: " + cur_Lap + "/" + total_lap;
+        LLShadow.text = "Lap: " + cur_Lap + "/" + total_lap;
        
         int position = 0;
         for (int i = 0; i < Target.Length; i++)
         {
-            UnityStandardAssets.Utility.WaypointProgressTracker Target_Dist = Target[i].GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
+            UnityStandardAssets.Utility.WaypointProgressTracker TargetTracker = Target[i].GetComponent<UnityStandardAssets.Utility.WaypointProgressTracker>();
             // The player passes only AI cars with strictly less progress, so ties rank behind.
             // Example: 3 AI cars, 2 behind the player, gives 3 + 1 − 2 = rank 2 of 4.
-            if (Player_Dist.progressDistance > Target_Dist.progressDistance)
+            if (PlayerTracker.progressDistance > TargetTracker.progressDistance)
             {
                 position++;
             }

@@ -21,16 +21,16 @@ public class WayPointFather : MonoBehaviour
         
         // Order follows the hierarchy, so sibling order sets the route; the array is sized by
         // childCount so every slot is filled.
-        foreach (Transform allChildren in transform)
+        foreach (Transform child in transform)
         {
             //Name
-            allChildren.name = "Waypoint " + string.Format("{0:000}", number);
+            child.name = "Waypoint " + string.Format("{0:000}", number);
 
             //Info
-            allChildren.BroadcastMessage("UpdateInfo");
+            child.BroadcastMessage("UpdateInfo");
 
             //Save
-            _wayPoints[number] = allChildren;
+            _wayPoints[number] = child;
 
             number++;
         }
